@@ -232,7 +232,7 @@ namespace Bejeweled
                     {
                         case 1: jewels[i, j].type = JewelType.green; break;
                         case 2: jewels[i, j].type = JewelType.red; break;
-                        case 3: jewels[i, j].type = JewelType.yellow; break;
+                        case 3: jewels[i, j].type = JewelType.gray; break;
                         case 4: jewels[i, j].type = JewelType.orange; break;
                         case 5: jewels[i, j].type = JewelType.pink; break;
                         case 6: jewels[i, j].type = JewelType.yellow; break;
@@ -394,7 +394,7 @@ namespace Bejeweled
                                             {
                                                 m_points += (m_level_number * (SCORE + (m_level_number - 1) * SCORE / 2));
                                                 m_bpoints += (m_level_number * (SCORE + (m_level_number - 1) * SCORE / 2));
-                                                addpoints = (SCORE + m_level_number * (SCORE + (m_level_number - 1) * SCORE / 2));
+                                                addpoints = (m_level_number * (SCORE + (m_level_number - 1) * SCORE / 2));
                                             }
                                             Points PP = new Points();
                                             PP.points = addpoints.ToString();
