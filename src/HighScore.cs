@@ -307,8 +307,8 @@ namespace Bejeweled
                 {
                 }
             }
-            this.Dispose(true);
             Close();
+            this.Dispose(true);
         }
     }
 }
