@@ -112,6 +112,7 @@ namespace Bejeweled
                     // The tip keeps appearing until the user confirms it with OK.
                     if (!tips.ContainsKey(TipsType.inncorect_move.ToString()))
                     {
+                        stage.m_incorect_move = false;
                         popupForm1 tips_1 = new popupForm1();
                         tips_1.StartPosition = FormStartPosition.CenterParent;
                         tips_1.Set_Up(TipsType.inncorect_move);
@@ -119,7 +120,6 @@ namespace Bejeweled
                         {
                             tips.Add(TipsType.inncorect_move.ToString(), true);
                         }
-                        stage.m_incorect_move = false;
                     }
                 }
             }

@@ -169,6 +169,30 @@ namespace Bejeweled.Tests
         }
 
         [Fact]
+        public void RefusedSwapTipOpensOnceAndStopsAfterOk()
+        {
+            Stage stage;
+            m_form = Open(GameType.normal, out stage);
+            int shown = 0;
+
+            for (int i = 0; i < 2; i++)
+            {
+                stage.m_incorect_move = true;
+                Answering(d => { shown++; ((Button)d.AcceptButton).PerformClick(); }, () =>
+                {
+                    for (int f = 0; f < 20; f++)
+                    {
+                        m_form.Controls.OfType<MyPanel>().Single().Invalidate();
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                });
+            }
+
+            Assert.Equal(1, shown);
+        }
+
+        [Fact]
         public void AboutButtonOpensTheAboutDialog()
         {
             Stage stage;
