@@ -7,7 +7,7 @@ using System.IO;
 
 namespace Microsoft.DirectX.DirectSound
 {
-    public enum CooperativeLevel { Normal = 1, Priority = 2 }
+    public enum CooperativeLevel { Priority = 2 }
 
     public class Device : IDisposable
     {
