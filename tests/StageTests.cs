@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Bejeweled;
 using Xunit;
@@ -56,16 +57,30 @@ namespace Bejeweled.Tests
         }
 
         [Fact]
-        public void SwappedBombErasesThePlainGemsOfItsColour()
+        public void NewBoardDealsEveryColour()
         {
-            Stage stage = Build(GameType.normal, With(NoMove, 3, 3, 'B'));
+            var types = new System.Collections.Generic.HashSet<JewelType>();
+            for (int i = 0; i < 3; i++)
+                foreach (Jewel j in new Stage().jewels)
+                    types.Add(j.type);
+
+            Assert.Equal(7, types.Count);
+        }
+
+        [Theory]
+        [InlineData(GameType.normal, 5)]
+        [InlineData(GameType.time, 10)]
+        public void SwappedBombErasesThePlainGemsOfItsColour(GameType type, int each)
+        {
+            Stage stage = Build(type, With(NoMove, 3, 3, 'B'));
             int greens = Count(stage, j => j.type == JewelType.green);
 
             Swap(stage, 3, 3, 4, 3);
             stage.Update();
 
             Assert.Equal(0, Count(stage, j => j.type == JewelType.green || j.type == JewelType.bonus));
-            Assert.Equal(greens * 5 + 5, stage.m_points);
+            Assert.Equal((greens + 1) * each, stage.m_points);
+            Assert.Equal(stage.m_points, stage.m_list_points.Sum(p => int.Parse(p.points)));
         }
 
         [Fact]
