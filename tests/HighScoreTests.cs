@@ -70,7 +70,7 @@ namespace Bejeweled.Tests
         }
 
         [Fact]
-        public void ViewingTheBoardPausesATimedGame()
+        public void ViewingTheBoardPausesATimedGameAndGivesItBack()
         {
             Stage stage;
             Form1 form = FormTests.Open(GameType.time, out stage);
@@ -78,9 +78,11 @@ namespace Bejeweled.Tests
 
             Answering(d => { paused = stage.gameState == GameState.pause && !Form1.timer.Enabled; Answer(d, ""); },
                 () => Click(form.Controls["buttonPanel2"]));
+            bool enabled = form.Enabled;
             form.Close();
 
             Assert.True(paused);
+            Assert.True(enabled);
             Assert.Equal(GameState.play, stage.gameState);
             Assert.True(Form1.timer.Enabled);
         }
