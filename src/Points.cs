@@ -21,8 +21,7 @@ namespace Bejeweled
 
         public void Draw(Graphics g)
         {
-            int alpha = (int)(255 * opacity);
-            using (SolidBrush br = new SolidBrush(Color.FromArgb(alpha < 0 ? 0 : alpha, Color.White)))
+            using (SolidBrush br = new SolidBrush(Color.FromArgb((int)(255 * opacity), Color.White)))
             {
                 g.DrawString(points, m_font, br, currentx, currenty);
             }

@@ -31,7 +31,6 @@ namespace Bejeweled.Tests
         {
             Stage stage = new Stage();
             stage.gameType = type;
-            stage.m_czasGry = 150;
             stage.OnMoveMade += delegate { };
             for (int y = 0; y < 8; y++)
                 for (int x = 0; x < 8; x++)
@@ -66,6 +65,14 @@ namespace Bejeweled.Tests
             stage.Update();
             for (int i = 0; i < 100 && stage.IsAnimation(); i++)
                 stage.Update();
+        }
+
+        /// <summary>
+        /// True while gems move or cells wait for the refill.
+        /// </summary>
+        public static bool Unsettled(Stage stage)
+        {
+            return stage.IsAnimation() || Count(stage, j => j.type == JewelType.empty) > 0;
         }
 
         public static int Count(Stage stage, Func<Jewel, bool> test)

@@ -45,7 +45,7 @@ namespace Bejeweled.Tests
             m_form = Open(type, out stage);
             Answering(d => d.Close(), () =>
             {
-                for (int i = 0; i < 3000 && (i < 50 || stage.IsAnimation() || Count(stage, j => j.type == JewelType.empty) > 0); i++)
+                for (int i = 0; i < 3000 && (i < 50 || Unsettled(stage)); i++)
                 {
                     m_form.UpdateFrame();
                     Application.DoEvents();

@@ -19,7 +19,7 @@ namespace Bejeweled.Tests
             Assert.Equal(3, Count(stage, j => j.type == JewelType.empty));
             Assert.Equal(10, stage.m_points);
 
-            for (int i = 0; i < 3000 && (stage.IsAnimation() || Count(stage, j => j.type == JewelType.empty) > 0); i++)
+            for (int i = 0; i < 3000 && Unsettled(stage); i++)
                 stage.Update();
             Assert.Equal(0, Count(stage, j => j.type == JewelType.empty || j.animationState.jewelState == JewelState.go));
         }
