@@ -502,7 +502,7 @@ namespace Bejeweled
                                 }
                                 else
                                 {
-                                    DoExplosion(ref _jewels, j, k - l, true);
+                                    DoExplosion(ref _jewels, j, k - l, IfCount);
                                 }
 
                             }
@@ -520,7 +520,7 @@ namespace Bejeweled
                                 }
                                 else
                                 {
-                                    DoExplosion(ref _jewels, j, k + l, true);
+                                    DoExplosion(ref _jewels, j, k + l, IfCount);
                                 }
 
 
@@ -650,7 +650,7 @@ namespace Bejeweled
                                 }
                                 else
                                 {
-                                    DoExplosion(ref _jewels, j - l, k, true);
+                                    DoExplosion(ref _jewels, j - l, k, IfCount);
                                 }
                             }
                         }
@@ -667,7 +667,7 @@ namespace Bejeweled
                                 }
                                 else
                                 {
-                                    DoExplosion(ref _jewels, j + l, k, true);
+                                    DoExplosion(ref _jewels, j + l, k, IfCount);
                                 }
                             }
                         }

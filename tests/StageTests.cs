@@ -84,6 +84,24 @@ namespace Bejeweled.Tests
         }
 
         [Fact]
+        public void EndOfMovesCheckThroughTwoSpecialsCountsNothing()
+        {
+            // Swapping (0, 2) with (1, 2) would line up two green specials and a green gem.
+            Stage stage = Build(GameType.normal, With(NoMove, 0, 1, 'G'));
+            foreach (int x in new[] { 0, 1 })
+            {
+                stage.jewels[x, 2 * x] = new BonusJ { type = JewelType.green, bonusType = BonusType.special };
+                stage.jewels[x, 2 * x].SetCoords(x, 2 * x);
+            }
+
+            stage.Update();
+
+            Assert.Equal(GameState.play, stage.gameState);
+            Assert.Equal(0, stage.m_points);
+            Assert.Empty(stage.m_explosion_list);
+        }
+
+        [Fact]
         public void NoMoveLeftEndsAClassicGameAndLevelsUpATimedOne()
         {
             Stage classic = Build(GameType.normal, NoMove);
