@@ -1429,42 +1429,48 @@ namespace Bejeweled
         /// <param name="o"></param>
         private void tmp(object o)
         {
-            // Runs on a thread-pool thread. Buffers are cached by the stream's hash code, so
-            // passing the same stream object again reuses its buffer. Without a DirectSound device
+            // Runs on a thread-pool thread. Each request brings a new stream over the resource, so
+            // buffers are cached by a hash of the sound's bytes, and the same sound reuses its
+            // buffer. The lock lets one sound at a time use the cache. Without a DirectSound device
             // nothing plays.
             if (dSound != null)
             {
                 Stream S = (Stream)o;
-                int code = S.GetHashCode();
-                Microsoft.DirectX.DirectSound.Buffer tmpBuffer;
-                if (!m_cache.ContainsKey(code))
+                int code;
+                using (System.Security.Cryptography.SHA256 sha = System.Security.Cryptography.SHA256.Create())
+                    code = BitConverter.ToInt32(sha.ComputeHash(S), 0);
+                lock (m_cache)
                 {
-                    // Rewinds, because the stream may already have been read.
-                    S.Seek(0, SeekOrigin.Begin);
-                    // A stream that cannot be made into a buffer is not cached, so each later
-                    // request tries again.
-                    try
+                    Microsoft.DirectX.DirectSound.Buffer tmpBuffer;
+                    if (!m_cache.ContainsKey(code))
                     {
-                        tmpBuffer = new Microsoft.DirectX.DirectSound.Buffer(S, bufD, dSound);
-                        m_cache.Add(code, tmpBuffer);
+                        // Rewinds, because hashing has read the stream.
+                        S.Seek(0, SeekOrigin.Begin);
+                        // A stream that cannot be made into a buffer is not cached, so each later
+                        // request tries again.
+                        try
+                        {
+                            tmpBuffer = new Microsoft.DirectX.DirectSound.Buffer(S, bufD, dSound);
+                            m_cache.Add(code, tmpBuffer);
+                        }
+                        catch
+                        {
+                            return;
+                        }
                     }
-                    catch
+                    Microsoft.DirectX.DirectSound.Buffer BUFF = null;
+                    m_cache.TryGetValue(code, out BUFF);
+                    if (BUFF != null)
                     {
-                        return;
-                    }
-                }
-                Microsoft.DirectX.DirectSound.Buffer BUFF = null;
-                m_cache.TryGetValue(code, out BUFF);
-                if (BUFF != null)
-                {
-                    // Errors from playback are swallowed, so a failed sound never stops the game.
-                    try
-                    {
-                        BUFF.Play(0, 0);
-                    }
-                    catch
-                    {
+                        // Errors from playback are swallowed, so a failed sound never stops the game.
+                        try
+                        {
+                            BUFF.Play(0, 0);
+                        }
+                        catch
+                        {
 
+                        }
                     }
                 }
             }

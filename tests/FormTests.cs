@@ -138,15 +138,22 @@ namespace Bejeweled.Tests
 
                 Click(button);
                 Assert.Equal(on, ((Bitmap)button.BackgroundImage).GetPixel(20, 20));
-                stage.playSoundFromResource(SoundType.picked);
-                for (int i = 0; i < 100 && !output.ToString().Contains("played"); i++)
+                for (int i = 0; i < 20; i++)
+                    stage.playSoundFromResource(SoundType.picked);
+                for (int i = 0; i < 100 && Played(output) < 20; i++)
                     Thread.Sleep(20);
-                Assert.Contains("played", output.ToString());
+                Assert.Equal(20, Played(output));
+                Assert.Single(stage.m_cache);
             }
             finally
             {
                 Console.SetOut(console);
             }
+        }
+
+        static int Played(StringWriter output)
+        {
+            return output.ToString().Split('\n').Count(line => line.Contains("played"));
         }
 
         [Fact]
