@@ -44,6 +44,11 @@ namespace Bejeweled
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                m_tloc.Dispose();
+                m_tlot.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -244,6 +249,7 @@ namespace Bejeweled
 
         public static string FetchPage(string pURL, int pTimeout)
         {
+            HttpWebResponse objGETResp = null;
             try
             {
                 Stream objStream = null;
@@ -252,7 +258,7 @@ namespace Bejeweled
                 // No caching, so each opening shows the current board.
                 objGETReq.CachePolicy = new RequestCachePolicy(RequestCacheLevel.NoCacheNoStore);
                 objGETReq.Timeout = pTimeout;
-                HttpWebResponse objGETResp = (HttpWebResponse)objGETReq.GetResponse();
+                objGETResp = (HttpWebResponse)objGETReq.GetResponse();
                 objStream = objGETResp.GetResponseStream();
                 StreamReader objSR = new StreamReader(objStream);
                 string sPageResponse = objSR.ReadToEnd();
@@ -267,6 +273,12 @@ namespace Bejeweled
             {
                 Console.WriteLine(Ex.Message);
                 return null;
+            }
+            finally
+            {
+                // Closing the response also closes its stream, so a failed read frees the connection.
+                if (objGETResp != null)
+                    objGETResp.Close();
             }
         }
 
