@@ -168,10 +168,10 @@ namespace Bejeweled
                     for (int i = 0; i < 8; i++)
                         for (int j = 0; j < 8; j++)
                         {
-                            Jewel jor = new Jewel();
-                            jor.type = JewelType.empty;
-                            jor.SetCoords(i, j);
-                            myPanel1.stage.jewels[i, j] = jor;
+                            Jewel emptyJ = new Jewel();
+                            emptyJ.type = JewelType.empty;
+                            emptyJ.SetCoords(i, j);
+                            myPanel1.stage.jewels[i, j] = emptyJ;
                         }
 
 
@@ -366,7 +366,7 @@ namespace Bejeweled
                 offset += bmp.Width;
             }
         }
-        private void panel1_Paint(object sender, PaintEventArgs e)
+        private void buttonPanel7_Paint(object sender, PaintEventArgs e)
         {
             //  rysuj punkty :)
             PointsDraw(e.Graphics, this.myPanel1.stage.m_points, 0, 0);
@@ -383,7 +383,7 @@ namespace Bejeweled
         public void DrawStripe(Graphics g)
         {
             int _bonus = myPanel1.stage.m_bpoints;
-            int bonu = myPanel1.stage.m_bonusRatio;
+            int ratio = myPanel1.stage.m_bonusRatio;
             int r;
             if (myPanel1.stage.gameType == GameType.normal)
                 r = 800;
@@ -394,9 +394,9 @@ namespace Bejeweled
             // szerokość paska do rysowania
             float _width = buttonPanel8.Width - 40
                 - m_blysk.Width / 2;
-            // bonu * r / 2 is integer arithmetic before the float conversion. In normal mode with
+            // ratio * r / 2 is integer arithmetic before the float conversion. In normal mode with
             // m_bonusRatio 2, wsp = 800 + 800 = 1600, so the bar is full at m_bpoints 1600.
-            float wsp = r + bonu * r / 2;
+            float wsp = r + ratio * r / 2;
             // wyliczamy wspólczynnik
             float x = ((_width) / wsp) * _bonus
                 - m_blysk.Width / 2;
@@ -534,7 +534,7 @@ namespace Bejeweled
 
         private void panelSound1_Click(object sender, EventArgs e)
         {
-            myPanel1.stage.PlayS();
+            myPanel1.stage.ToggleSound();
         }
 
         // pokaż highscores
@@ -758,7 +758,7 @@ namespace Bejeweled
             this.buttonPanel7.Name = "buttonPanel7";
             this.buttonPanel7.Size = new Size(180, 36);
             this.buttonPanel7.TabIndex = 15;
-            this.buttonPanel7.Paint += new PaintEventHandler(this.panel1_Paint);
+            this.buttonPanel7.Paint += new PaintEventHandler(this.buttonPanel7_Paint);
             // 
             // myPanel1
             // 

@@ -40,7 +40,7 @@ namespace Bejeweled
             this.lstripe.Name = "lstripe";
             this.lstripe.Size = new System.Drawing.Size(160, 76);
             this.lstripe.TabIndex = 1;
-            this.lstripe.Paint += new System.Windows.Forms.PaintEventHandler(this.buttonPanel1_Paint_1);
+            this.lstripe.Paint += new System.Windows.Forms.PaintEventHandler(this.lstripe_Paint);
             // 
             // SplashForm
             // 
@@ -127,7 +127,7 @@ namespace Bejeweled
             this.Close();
         }
 
-        private void buttonPanel1_Paint_1(object sender, PaintEventArgs e)
+        private void lstripe_Paint(object sender, PaintEventArgs e)
         {
             // Maps 0–100 percent to 0–139 px, so 50 gives 69.
             int pos = (int)((postep / 100f) * 139f);

@@ -181,7 +181,7 @@ namespace Bejeweled
         public BufferDescription bufD;
         public Dictionary<int, Microsoft.DirectX.DirectSound.Buffer> m_cache = new Dictionary<int, Microsoft.DirectX.DirectSound.Buffer>();
 
-        internal void PlayS()
+        internal void ToggleSound()
         {
             // Toggles sound and tells the form to redraw the sound icon. DrawSound must be set
             // before this is called.
@@ -842,13 +842,13 @@ namespace Bejeweled
                 for (int k = 0; k < HEIGHT; k++)
                 {
                     int ile_klejnotow = 1;
-                    Jewel czyto = _jewels[i, k];
-                    if (czyto != null)
-                        if (czyto.type != JewelType.empty)
+                    Jewel first = _jewels[i, k];
+                    if (first != null)
+                        if (first.type != JewelType.empty)
                         {
                             for (int l = i + _mx, m = k + _my; l >= 0 && l < WIDTH && m >= 0 && m < HEIGHT; l += _mx, m += _my)
                             {
-                                if (_jewels[l, m].type != czyto.type)
+                                if (_jewels[l, m].type != first.type)
                                 {
                                     break;
                                 }
@@ -861,7 +861,7 @@ namespace Bejeweled
                                 Found = true;
                                 if (IfCount)
                                 {
-                                    bool dzendzelki = false;
+                                    bool bonusPlaced = false;
                                     // A run of exactly four leaves a special gem of the run's
                                     // colour. If the swap chose no bonus position, the special
                                     // takes the second cell of the run. If a chosen position lies
@@ -869,7 +869,7 @@ namespace Bejeweled
                                     // the position stays set for a later run.
                                     if (ile_klejnotow == 4)
                                     {
-                                        if (((m_xBonus == -1) && (m_yBonus == -1)) || dzendzelki)
+                                        if (((m_xBonus == -1) && (m_yBonus == -1)) || bonusPlaced)
                                         {
                                             int xu = i + _mx;
                                             int yu = k + _my;
@@ -885,7 +885,7 @@ namespace Bejeweled
                                             if (x == m_xBonus && y == m_yBonus)
                                             {
                                                 BonusJ newJewel = new BonusJ();
-                                                newJewel.type = czyto.type;
+                                                newJewel.type = first.type;
                                                 newJewel.bonusType = BonusType.special;
                                                 newJewel.animationState.jewelState = JewelState.normal;
                                                 newJewel.SetCoords(x, y);
@@ -894,7 +894,7 @@ namespace Bejeweled
                                                 playSoundFromResource(SoundType.bonus);
                                                 m_xBonus = -1;
                                                 m_yBonus = -1;
-                                                dzendzelki = true;
+                                                bonusPlaced = true;
                                             }
                                             else
                                             {
@@ -902,11 +902,11 @@ namespace Bejeweled
                                                 _jewels[x, y].type = JewelType.empty;
                                                 _jewels[x, y].currentx = x * SIZE;
                                                 _jewels[x, y].currenty = y * SIZE;
-                                                if (dzendzelki)
+                                                if (bonusPlaced)
                                                 {
                                                     m_xBonus = -1;
                                                     m_yBonus = -1;
-                                                    dzendzelki = false;
+                                                    bonusPlaced = false;
                                                 }
                                             }
                                         }
@@ -915,7 +915,7 @@ namespace Bejeweled
                                     {
                                         // Five or more in a row leave a bomb gem, of type bonus,
                                         // under the same placement rule as four.
-                                        if (((m_xBonus == -1) && (m_yBonus == -1)) || dzendzelki)
+                                        if (((m_xBonus == -1) && (m_yBonus == -1)) || bonusPlaced)
                                         {
                                             int xu = i + _mx;
                                             int yu = k + _my;
@@ -940,7 +940,7 @@ namespace Bejeweled
                                                 playSoundFromResource(SoundType.bonus);
                                                 m_xBonus = -1;
                                                 m_yBonus = -1;
-                                                dzendzelki = true;
+                                                bonusPlaced = true;
                                             }
                                             else
                                             {
@@ -948,11 +948,11 @@ namespace Bejeweled
                                                 _jewels[x, y].type = JewelType.empty;
                                                 _jewels[x, y].currentx = x * SIZE;
                                                 _jewels[x, y].currenty = y * SIZE;
-                                                if (dzendzelki)
+                                                if (bonusPlaced)
                                                 {
                                                     m_xBonus = -1;
                                                     m_yBonus = -1;
-                                                    dzendzelki = false;
+                                                    bonusPlaced = false;
                                                 }
                                             }
                                         }
@@ -974,7 +974,7 @@ namespace Bejeweled
                                         }
                                         m_xBonus = -1;
                                         m_yBonus = -1;
-                                        dzendzelki = false;
+                                        bonusPlaced = false;
                                         playSoundFromResource(SoundType.cut);
                                     }
                                     // Score for a line of three: easy gives 10 + 5 × ratio, hard
@@ -1371,17 +1371,17 @@ namespace Bejeweled
             // The threshold grows by half its base for every bonus already given. In easy mode it
             // is 800, 1200 and 1600 for ratios 0 to 2; in hard mode it is 2000, 3000 and 4000.
             // Progress is counted in m_bpoints, which is reset after each award.
-            int czas = 0;
-            int litera = 0;
+            int threshold = 0;
+            int cleared = 0;
             if (gameType == GameType.easy)   //normalny
             {
-                czas = BONUS_POINTSN;
+                threshold = BONUS_POINTSN;
             }
             else   // trudny
             {
-                czas = BONUS_POINTST;
+                threshold = BONUS_POINTST;
             }
-            if (m_bpoints >= czas + (m_bonusRatio * czas / 2))
+            if (m_bpoints >= threshold + (m_bonusRatio * threshold / 2))
             {
                 playSoundFromResource(SoundType.sbonus);
                 // Eight draws that land on a non-bonus cell empty that cell. A cell can be drawn
@@ -1395,7 +1395,7 @@ namespace Bejeweled
                         continue;
                     jewels[ix, iy] = new Jewel();
                     jewels[ix, iy].type = JewelType.empty;
-                    litera++;
+                    cleared++;
                     int addpoints = 5;
                     Points P = new Points();
                     P.points = addpoints.ToString();
@@ -1403,7 +1403,7 @@ namespace Bejeweled
                     P.currenty = iy * SIZE;
                     P.opacity = 1;
                     m_list_points.Add(P);
-                    if (litera == 8)
+                    if (cleared == 8)
                         break;
                 }
                 Explosion EI = new Explosion();
@@ -1427,7 +1427,7 @@ namespace Bejeweled
         /// metoda pomocnicza do załadowania pliku dźwiękowego
         /// </summary>
         /// <param name="o"></param>
-        private void tmp(object o)
+        private void PlayBuffer(object o)
         {
             // Runs on a thread-pool thread. Each request brings a new stream over the resource, so
             // buffers are cached by a hash of the sound's bytes, and the same sound reuses its
@@ -1517,7 +1517,7 @@ namespace Bejeweled
             {
                 // Playback is queued to the thread pool, so loading a buffer does not hold up the
                 // game tick.
-                System.Threading.ThreadPool.QueueUserWorkItem(tmp, stream);
+                System.Threading.ThreadPool.QueueUserWorkItem(PlayBuffer, stream);
             }
         }
 
@@ -1692,26 +1692,26 @@ namespace Bejeweled
                             {
                                 if (jewels[i, j].GetType() == typeof(Jewel))
                                 {
-                                    Jewel jewIck = jewels[i, j].Clone();
-                                    if (jewIck.type != JewelType.empty)
+                                    Jewel jewCopy = jewels[i, j].Clone();
+                                    if (jewCopy.type != JewelType.empty)
                                     {
                                         // startx and starty must hold the gem's grid cell, because
                                         // SwichJewels computes swap targets from them.
-                                        jewIck.startx = jewIck.endx / SIZE;
-                                        jewIck.starty = jewIck.endy / SIZE;
-                                        tmpjewel[jewIck.endx / SIZE, jewIck.endy / SIZE] = jewIck;
+                                        jewCopy.startx = jewCopy.endx / SIZE;
+                                        jewCopy.starty = jewCopy.endy / SIZE;
+                                        tmpjewel[jewCopy.endx / SIZE, jewCopy.endy / SIZE] = jewCopy;
                                     }
                                 }
                                 else
                                 {
                                     BonusJ bonusIck = (BonusJ)jewels[i, j];
                                     BonusJ bonus = bonusIck.Clone();
-                                    Jewel jewIck = (Jewel)bonus;
-                                    if (jewIck.type != JewelType.empty)
+                                    Jewel jewCopy = (Jewel)bonus;
+                                    if (jewCopy.type != JewelType.empty)
                                     {
-                                        jewIck.startx = jewIck.endx / SIZE;
-                                        jewIck.starty = jewIck.endy / SIZE;
-                                        tmpjewel[jewIck.endx / SIZE, jewIck.endy / SIZE] = jewIck;
+                                        jewCopy.startx = jewCopy.endx / SIZE;
+                                        jewCopy.starty = jewCopy.endy / SIZE;
+                                        tmpjewel[jewCopy.endx / SIZE, jewCopy.endy / SIZE] = jewCopy;
                                     }
                                 }
                             }
