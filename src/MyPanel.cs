@@ -105,10 +105,7 @@ namespace Bejeweled
             {
                 if (stage.m_incorect_move)
                 {
-                    // This instance is used only to obtain the typeof(object) key.
-                    object testObject = new object();
-
-                    Dictionary<string, bool> tips = tipses[testObject.GetType()];
+                    Dictionary<string, bool> tips = tipses[typeof(object)];
                     // The tip keeps appearing until the user confirms it with OK.
                     if (!tips.ContainsKey(TipsType.inncorect_move.ToString()))
                     {

@@ -771,9 +771,7 @@ namespace Bejeweled
                     else
                         if (jewels[i, j].GetType() == typeof(BonusJ))
                         {
-                            BonusJ s = ((BonusJ)jewels[i, j]) as BonusJ;
-                            BonusJ m = s.Clone();
-                            Bonus_jewels[i, j] = m;
+                            Bonus_jewels[i, j] = ((BonusJ)jewels[i, j]).Clone();
                         }
                 }
             }
@@ -871,10 +869,8 @@ namespace Bejeweled
                                     {
                                         if (((m_xBonus == -1) && (m_yBonus == -1)) || bonusPlaced)
                                         {
-                                            int xu = i + _mx;
-                                            int yu = k + _my;
-                                            m_xBonus = xu;
-                                            m_yBonus = yu;
+                                            m_xBonus = i + _mx;
+                                            m_yBonus = k + _my;
                                         }
                                         for (int l = 0; l < ile_klejnotow; l++)
                                         {
@@ -917,10 +913,8 @@ namespace Bejeweled
                                         // under the same placement rule as four.
                                         if (((m_xBonus == -1) && (m_yBonus == -1)) || bonusPlaced)
                                         {
-                                            int xu = i + _mx;
-                                            int yu = k + _my;
-                                            m_xBonus = xu;
-                                            m_yBonus = yu;
+                                            m_xBonus = i + _mx;
+                                            m_yBonus = k + _my;
                                         }
                                         for (int l = 0; l < ile_klejnotow; l++)
                                         {
@@ -1065,10 +1059,10 @@ namespace Bejeweled
                             {
                                 if (_jewels[i, k].GetType() == typeof(BonusJ))
                                 {
-                                    ((BonusJ)_jewels[i, k]).animationState.jewelState = JewelState.go;
-                                    ((BonusJ)_jewels[i, k]).animationState.where = Direction.down;
-                                    ((BonusJ)_jewels[i, k]).endx = _jewels[i, k].currentx;
-                                    ((BonusJ)_jewels[i, k]).endy = _jewels[i, k].currenty + empty * SIZE;
+                                    _jewels[i, k].animationState.jewelState = JewelState.go;
+                                    _jewels[i, k].animationState.where = Direction.down;
+                                    _jewels[i, k].endx = _jewels[i, k].currentx;
+                                    _jewels[i, k].endy = _jewels[i, k].currenty + empty * SIZE;
                                 }
                                 else
                                 {
@@ -1138,9 +1132,7 @@ namespace Bejeweled
                         }
                         else if (_jewels[i, j].GetType() == typeof(BonusJ))
                         {
-                            BonusJ s = ((BonusJ)_jewels[i, j]) as BonusJ;
-                            BonusJ m = s.Clone();
-                            tmp[i, j] = m;
+                            tmp[i, j] = ((BonusJ)_jewels[i, j]).Clone();
                         }
                     }
                 }
@@ -1704,9 +1696,7 @@ namespace Bejeweled
                                 }
                                 else
                                 {
-                                    BonusJ bonusIck = (BonusJ)jewels[i, j];
-                                    BonusJ bonus = bonusIck.Clone();
-                                    Jewel jewCopy = (Jewel)bonus;
+                                    Jewel jewCopy = ((BonusJ)jewels[i, j]).Clone();
                                     if (jewCopy.type != JewelType.empty)
                                     {
                                         jewCopy.startx = jewCopy.endx / SIZE;
