@@ -42,7 +42,7 @@ namespace Bejeweled
         }
 
         // TIMER !!! sekundy do końca poziomu
-        public float m_time = 300;
+        public float m_time = Stage.MAX_TIME;
 
         public Form1(GameType TimeMode )
         {
@@ -165,8 +165,8 @@ namespace Bejeweled
 
                     // Every cell of the 8x8 board is set to an empty jewel first, so
                     // CompleteJewels refills the whole board rather than only the gaps.
-                    for (int i = 0; i < 8; i++)
-                        for (int j = 0; j < 8; j++)
+                    for (int i = 0; i < Stage.WIDTH; i++)
+                        for (int j = 0; j < Stage.HEIGHT; j++)
                         {
                             Jewel emptyJ = new Jewel();
                             emptyJ.type = JewelType.empty;
@@ -176,7 +176,7 @@ namespace Bejeweled
 
 
                      myPanel1.stage.CompleteJewels( ref myPanel1.stage.jewels);
-                    myPanel1.stage.m_czasGry = 150;
+                    myPanel1.stage.m_czasGry = Stage.MAX_TIME / 2;
                     if (timer.Interval > 100)
                         timer.Interval = 1000 - myPanel1.stage.m_level_number * 100;
 
@@ -189,7 +189,7 @@ namespace Bejeweled
         {
             // A timed game starts with 150 seconds, half of the 300 needed to reach the next
             // level.
-            myPanel1.stage.m_czasGry = 150;
+            myPanel1.stage.m_czasGry = Stage.MAX_TIME / 2;
             was_game_over = false;
             timer = new Timer();
             timer.Interval = 1000;
@@ -386,9 +386,9 @@ namespace Bejeweled
             int ratio = myPanel1.stage.m_bonusRatio;
             int r;
             if (myPanel1.stage.gameType == GameType.normal)
-                r = 800;
+                r = Stage.BONUS_POINTSN;
             else
-                r = 2000;
+                r = Stage.BONUS_POINTST;
 
 
             // szerokość paska do rysowania
@@ -435,13 +435,13 @@ namespace Bejeweled
                 if (!flaga)
                 {
                     // szukamy podpowiedzi
-                    for (int y = 0; y < 8; y++)
+                    for (int y = 0; y < Stage.HEIGHT; y++)
                     {
-                        for (int x = 0; x < 8; x++)
+                        for (int x = 0; x < Stage.WIDTH; x++)
                         {
 
                             // sprawdzamy w prawo
-                            if (x + 1 < 8 && !flaga)
+                            if (x + 1 < Stage.WIDTH && !flaga)
                             {
                                 // The jewel marked is the one at the second coordinate pair passed
                                 // to Where_Bonus. Each break leaves only the x loop, and the flag
@@ -466,7 +466,7 @@ namespace Bejeweled
                             }
 
                             // sprawdzamy w dół
-                            if (y + 1 < 8 && !flaga)
+                            if (y + 1 < Stage.HEIGHT && !flaga)
                             {
                                 if (myPanel1.stage.Where_Bonus(x, y, x, y + 1))
                                 {
@@ -581,7 +581,7 @@ namespace Bejeweled
         {
             // The bar height is proportional to remaining time out of 300. At m_czasGry 150 it
             // fills half of (stripe height - 20).
-            float jednostka =  myPanel1.stage.m_czasGry / 300.0f;
+            float jednostka =  myPanel1.stage.m_czasGry / (float)Stage.MAX_TIME;
             float hight = jednostka * (m_time_stripe.Height - 20);
             e.Graphics.DrawImageUnscaled(m_time_stripe, 11, 15);
             

@@ -13,7 +13,7 @@ namespace Bejeweled
     {
         Timer m_timer;
         bool picked;
-        static Bitmap m_zaznaczenie = new Bitmap(Properties.Resources.kwadrat, 45, 45);
+        static Bitmap m_zaznaczenie = new Bitmap(Properties.Resources.kwadrat, Stage.SIZE, Stage.SIZE);
 
         static Bitmap m_pause = new Bitmap(Properties.Resources.tapetka);
         private int m_mouseMoveX = -1, m_mouseMoveY = -1;
@@ -128,7 +128,7 @@ namespace Bejeweled
 
             if (picked)
             {
-                graph.DrawImageUnscaled(m_zaznaczenie, stage.xa * 45, stage.ya * 45);
+                graph.DrawImageUnscaled(m_zaznaczenie, stage.xa * Stage.SIZE, stage.ya * Stage.SIZE);
             }
 
             if (stage.gameState == GameState.game_over)
@@ -153,9 +153,9 @@ namespace Bejeweled
                 if (stage.gameState != GameState.pause)
                 {
                     // The initial -1 coordinates place the hover frame at -45, outside the panel.
-                    if (m_mouseMoveX < 8 && m_mouseMoveY < 8)
+                    if (m_mouseMoveX < Stage.WIDTH && m_mouseMoveY < Stage.HEIGHT)
                     {
-                        graph.DrawImageUnscaled(m_zaznaczenie, m_mouseMoveX * 45, m_mouseMoveY * 45);
+                        graph.DrawImageUnscaled(m_zaznaczenie, m_mouseMoveX * Stage.SIZE, m_mouseMoveY * Stage.SIZE);
                     }
                 }
             }
@@ -170,12 +170,12 @@ namespace Bejeweled
             {
 
                 // For example, X = 100 gives column 100 / 45 = 2.
-                stage.xa = e.X / 45;
-                stage.ya = e.Y / 45;
+                stage.xa = e.X / Stage.SIZE;
+                stage.ya = e.Y / Stage.SIZE;
 
                 // A click on the far edge at 360 px gives 8, which is clamped to the last index 7.
-                if (stage.xa == 8) { stage.xa--; }
-                if (stage.ya == 8) { stage.ya--; }
+                if (stage.xa == Stage.WIDTH) { stage.xa--; }
+                if (stage.ya == Stage.HEIGHT) { stage.ya--; }
 
                 if (stage.gameType != GameType.time)
                 {
@@ -244,10 +244,10 @@ namespace Bejeweled
             else if (picked && stage.xa != -1 && stage.ya != -1 && stage.gameState == GameState.play)
             {
                 // The second click records the target cell in m_x and m_y.
-                stage.m_x = e.X / 45;
-                stage.m_y = e.Y / 45;
+                stage.m_x = e.X / Stage.SIZE;
+                stage.m_y = e.Y / Stage.SIZE;
 
-                if (stage.m_x >= 0 && stage.m_x < 8 && stage.m_y >= 0 && stage.m_y < this.Height)
+                if (stage.m_x >= 0 && stage.m_x < Stage.WIDTH && stage.m_y >= 0 && stage.m_y < this.Height)
                 {
                     // Clicking the selected cell again deselects it and resets both cell pairs to
                     // -1.
@@ -285,14 +285,14 @@ namespace Bejeweled
         private void MyPanel_MouseMove(object sender, MouseEventArgs e)
         {
             // The previously hovered cell loses its shine before the new cell is computed.
-            if ((m_mouseMoveX != -1 && m_mouseMoveX < 8 && m_mouseMoveY < 8 && m_mouseMoveX >= 0 && m_mouseMoveY >= 0) && stage.jewels[m_mouseMoveX, m_mouseMoveY].animationState.jewelState == JewelState.shine)
+            if ((m_mouseMoveX != -1 && m_mouseMoveX < Stage.WIDTH && m_mouseMoveY < Stage.HEIGHT && m_mouseMoveX >= 0 && m_mouseMoveY >= 0) && stage.jewels[m_mouseMoveX, m_mouseMoveY].animationState.jewelState == JewelState.shine)
                 stage.jewels[m_mouseMoveX, m_mouseMoveY].animationState.jewelState = JewelState.normal;
 
-            m_mouseMoveX = e.X / 45;
-            m_mouseMoveY = e.Y / 45;
+            m_mouseMoveX = e.X / Stage.SIZE;
+            m_mouseMoveY = e.Y / Stage.SIZE;
 
             // Only normal jewels get the shine, so a picked jewel keeps its state.
-            if (m_mouseMoveX < 8 && m_mouseMoveY < 8 && m_mouseMoveX >= 0 && m_mouseMoveY >= 0  && stage.jewels[m_mouseMoveX, m_mouseMoveY].animationState.jewelState == JewelState.normal)
+            if (m_mouseMoveX < Stage.WIDTH && m_mouseMoveY < Stage.HEIGHT && m_mouseMoveX >= 0 && m_mouseMoveY >= 0  && stage.jewels[m_mouseMoveX, m_mouseMoveY].animationState.jewelState == JewelState.normal)
                 stage.jewels[m_mouseMoveX, m_mouseMoveY].animationState.jewelState = JewelState.shine;
         }
 
@@ -307,7 +307,7 @@ namespace Bejeweled
             stage.gameState = GameState.play;
             stage.m_points = stage.m_bpoints = 0;
             picked = false;
-            stage.m_czasGry = 150;
+            stage.m_czasGry = Stage.MAX_TIME / 2;
             stage.m_level_number = 1;
 
             m_mouseMoveX = -1;

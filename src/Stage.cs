@@ -537,7 +537,7 @@ namespace Bejeweled
                         {
                             for (int n = k - 1; n <= k + 1; n++)
                             {
-                                if (m >= 0 && m < 8 && n >= 0 && n < 8)
+                                if (m >= 0 && m < WIDTH && n >= 0 && n < HEIGHT)
                                 {
                                     if (_jewels[m, n].GetType() == typeof(BonusJ))
                                     {
@@ -1050,7 +1050,7 @@ namespace Bejeweled
                         if (_jewels[i, k].type != JewelType.empty)
                         {
                             empty = 0;
-                            for (int l = k + 1; l < 8; l++)
+                            for (int l = k + 1; l < HEIGHT; l++)
                             {
                                 if (_jewels[i, l].type == JewelType.empty)
                                     empty++;
@@ -1381,8 +1381,8 @@ namespace Bejeweled
                 // gems are repeated.
                 while (true)
                 {
-                    int ix = Rand.Next(0, 8);
-                    int iy = Rand.Next(0, 8);
+                    int ix = Rand.Next(0, WIDTH);
+                    int iy = Rand.Next(0, HEIGHT);
                     if (jewels[ix, iy].GetType() == typeof(BonusJ))
                         continue;
                     jewels[ix, iy] = new Jewel();
