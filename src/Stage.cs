@@ -1057,20 +1057,10 @@ namespace Bejeweled
                             }
                             if (empty > 0)
                             {
-                                if (_jewels[i, k].GetType() == typeof(BonusJ))
-                                {
-                                    _jewels[i, k].animationState.jewelState = JewelState.go;
-                                    _jewels[i, k].animationState.where = Direction.down;
-                                    _jewels[i, k].endx = _jewels[i, k].currentx;
-                                    _jewels[i, k].endy = _jewels[i, k].currenty + empty * SIZE;
-                                }
-                                else
-                                {
-                                    _jewels[i, k].animationState.jewelState = JewelState.go;
-                                    _jewels[i, k].animationState.where = Direction.down;
-                                    _jewels[i, k].endx = _jewels[i, k].currentx;
-                                    _jewels[i, k].endy = _jewels[i, k].currenty + empty * SIZE;
-                                }
+                                _jewels[i, k].animationState.jewelState = JewelState.go;
+                                _jewels[i, k].animationState.where = Direction.down;
+                                _jewels[i, k].endx = _jewels[i, k].currentx;
+                                _jewels[i, k].endy = _jewels[i, k].currenty + empty * SIZE;
 
                                 Found = true;
                             }
